@@ -285,7 +285,7 @@ namespace Cubicule.Screens
                 MediaPlayer.Stop();
                 MediaPlayer.Play(content.Load<Song>("Music/MenuMusic"));
 
-                ScreenManager.AddScreen(new BackgroundScreen("Menus/TitleScreen"), LogicalGamer.GetPlayerIndex(LogicalGamerIndex.One));
+                ScreenManager.AddScreen(new BackgroundScreenBuyGame("Menus/TitleScreen"), LogicalGamer.GetPlayerIndex(LogicalGamerIndex.One));
                 ScreenManager.AddScreen(new MainMenuScreen(), LogicalGamer.GetPlayerIndex(LogicalGamerIndex.One));
 
             }

@@ -115,7 +115,7 @@ namespace Cubicule.Screens
                 MediaPlayer.Play(content.Load<Song>("Music/MenuMusic"));
                 // The screens are added in drawing order: background first, then main menu, then
                 // difficulty selection on top.
-                ScreenManager.AddScreen(new BackgroundScreen("Menus/TitleScreen"), playerIndex);
+                ScreenManager.AddScreen(new BackgroundScreenBuyGame("Menus/TitleScreen"), playerIndex);
                 ScreenManager.AddScreen(new MainMenuScreen(), playerIndex);
                 ScreenManager.AddScreen(new DifficultySelectionScreen(), playerIndex);
             }
@@ -124,7 +124,7 @@ namespace Cubicule.Screens
                 ExitScreen();
                 MediaPlayer.Stop();
                 MediaPlayer.Play(content.Load<Song>("Music/MenuMusic"));
-                ScreenManager.AddScreen(new BackgroundScreen("Menus/TitleScreen"), playerIndex);
+                ScreenManager.AddScreen(new BackgroundScreenBuyGame("Menus/TitleScreen"), playerIndex);
                 ScreenManager.AddScreen(new MainMenuScreen(), playerIndex);
                 ScreenManager.AddScreen(new DifficultySelectionScreen(), playerIndex);
             }

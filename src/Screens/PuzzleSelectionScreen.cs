@@ -126,11 +126,22 @@ namespace Cubicule.Screens
             {
                 foreach (GameScreen screen in ScreenManager.GetScreens())
                     ScreenManager.RemoveScreen(screen);
-                ScreenManager.AddScreen(new BackgroundScreen("Menus/TitleScreen"), LogicalGamer.GetPlayerIndex(LogicalGamerIndex.One));
+                ScreenManager.AddScreen(new BackgroundScreenBuyGame("Menus/TitleScreen"), LogicalGamer.GetPlayerIndex(LogicalGamerIndex.One));
                 ScreenManager.AddScreen(new MainMenuScreen(), LogicalGamer.GetPlayerIndex(LogicalGamerIndex.One));
             }
         }
         
+        /// <summary>
+        /// Goes back to the difficulty menu, over the title background and the main menu.
+        /// </summary>
+        protected override void OnCancel(PlayerIndex playerIndex)
+        {
+            LoadingScreen.Load(ScreenManager, false, playerIndex,
+                               new BackgroundScreenBuyGame("Menus/TitleScreen"),
+                               new MainMenuScreen(),
+                               new DifficultySelectionScreen());
+        }
+
         private SaveGame LoadGameX360(PlayerIndex playerIndex)
         {
             SaveGame mySavedGame = new SaveGame();
