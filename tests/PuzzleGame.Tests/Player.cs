@@ -228,7 +228,7 @@ namespace Cubicule.Tests
         void SetButton(Buttons button, bool down)
         {
             if (button == Buttons.LeftTrigger || button == Buttons.RightTrigger)
-                SDL_JoystickSetVirtualAxis(pad, button == Buttons.LeftTrigger ? 4 : 5, (short)(down ? 32767 : 0));
+                SDL_JoystickSetVirtualAxis(pad, button == Buttons.LeftTrigger ? 4 : 5, down ? short.MaxValue : short.MinValue);
             else
                 SDL_JoystickSetVirtualButton(pad, padButtons[button], (byte)(down ? 1 : 0));
         }
