@@ -18,8 +18,8 @@ namespace Cubicule.Managers
         public readonly KeyboardState[] CurrentKeyboardStates = new KeyboardState[MaxInputs];
         public readonly GamePadState[] CurrentGamePadStates = new GamePadState[MaxInputs];
 
-        readonly KeyboardState[] LastKeyboardStates = new KeyboardState[MaxInputs];
-        readonly GamePadState[] LastGamePadStates = new GamePadState[MaxInputs];
+        readonly KeyboardState[] lastKeyboardStates = new KeyboardState[MaxInputs];
+        readonly GamePadState[] lastGamePadStates = new GamePadState[MaxInputs];
 
         /// <summary>
         /// True for each pad that has been connected once, so that unplugging it can be seen.
@@ -39,8 +39,8 @@ namespace Cubicule.Managers
 
             for (int i = 0; i < MaxInputs; i++)
             {
-                LastKeyboardStates[i] = CurrentKeyboardStates[i];
-                LastGamePadStates[i] = CurrentGamePadStates[i];
+                lastKeyboardStates[i] = CurrentKeyboardStates[i];
+                lastGamePadStates[i] = CurrentGamePadStates[i];
 
                 CurrentKeyboardStates[i] = keyboardState;
                 CurrentGamePadStates[i] = GamePad.GetState((PlayerIndex)i);
@@ -62,7 +62,7 @@ namespace Cubicule.Managers
             {
                 playerIndex = (PlayerIndex)i;
                 if ((controllingPlayer == null || controllingPlayer == playerIndex) &&
-                    CurrentKeyboardStates[i].IsKeyDown(key) && LastKeyboardStates[i].IsKeyUp(key))
+                    CurrentKeyboardStates[i].IsKeyDown(key) && lastKeyboardStates[i].IsKeyUp(key))
                 {
                     return true;
                 }
@@ -80,7 +80,7 @@ namespace Cubicule.Managers
             {
                 playerIndex = (PlayerIndex)i;
                 if ((controllingPlayer == null || controllingPlayer == playerIndex) &&
-                    CurrentGamePadStates[i].IsButtonDown(button) && LastGamePadStates[i].IsButtonUp(button))
+                    CurrentGamePadStates[i].IsButtonDown(button) && lastGamePadStates[i].IsButtonUp(button))
                 {
                     return true;
                 }

@@ -57,7 +57,8 @@ namespace Cubicule.Tests
                 player.WaitForTop<PuzzleSelectionScreen>();
                 player.Press(Buttons.A);
 
-                player.WaitUntil(() => player.Top is LoadingScreen);
+                player.WaitForTop<LoadingScreen>();
+                Assert.True(HasColor(player.Capture(), new Rectangle(540, 345, 200, 30), Color.White));
                 player.WaitForTop<GameplayScreen>();
                 Assert.StartsWith("BackgroundMusic", MediaPlayer.Queue.ActiveSong.Name);
 
