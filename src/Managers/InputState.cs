@@ -56,7 +56,7 @@ namespace Cubicule.Managers
         /// Whether the key went down this frame, for the controlling player or, where that is
         /// null, for any player; playerIndex tells who pressed it.
         /// </summary>
-        public bool IsNewKeyPress(Keys key, PlayerIndex? controllingPlayer, out PlayerIndex playerIndex)
+        bool IsNewKeyPress(Keys key, PlayerIndex? controllingPlayer, out PlayerIndex playerIndex)
         {
             for (int i = 0; i < MaxInputs; i++)
             {
@@ -74,7 +74,7 @@ namespace Cubicule.Managers
         /// <summary>
         /// Whether the pad button went down this frame, as IsNewKeyPress.
         /// </summary>
-        public bool IsNewButtonPress(Buttons button, PlayerIndex? controllingPlayer, out PlayerIndex playerIndex)
+        bool IsNewButtonPress(Buttons button, PlayerIndex? controllingPlayer, out PlayerIndex playerIndex)
         {
             for (int i = 0; i < MaxInputs; i++)
             {

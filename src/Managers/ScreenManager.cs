@@ -60,14 +60,6 @@ namespace Cubicule.Managers
             }
         }
 
-        protected override void UnloadContent()
-        {
-            foreach (GameScreen screen in screens)
-            {
-                screen.UnloadContent();
-            }
-        }
-
         #endregion
 
         #region Update and Draw
