@@ -101,7 +101,7 @@ namespace Cubicule.Managers
 
         public override void Draw(GameTime gameTime)
         {
-            foreach (GameScreen screen in screens.ToArray())
+            foreach (GameScreen screen in screens)
             {
                 if (screen.ScreenState != ScreenState.Hidden)
                 {
