@@ -20,7 +20,7 @@ namespace Cubicule.Tests
 
             // The notice is white text at (500, 450) on the puzzle list's background.
             Color[] picture = player.Capture();
-            noticeShown = Enumerable.Range(450, 50).Any(y => Enumerable.Range(500, 300).Any(x => picture[y * 1280 + x] == Color.White));
+            noticeShown = PuzzleTests.HasColor(picture, new Rectangle(500, 450, 300, 50), Color.White);
 
             int[] ids = puzzles.MenuEntries.Select(entry => entry.getMenuEntryId()).ToArray();
             player.Press(Buttons.B);
@@ -61,7 +61,7 @@ namespace Cubicule.Tests
             {
                 Player.Play(player =>
                 {
-                    player.StartPuzzle(new ListePuzzle(new SaveGame()).getPuzzle(1));
+                    player.StartPuzzle(PuzzleTests.NewPuzzle(1));
                     Gamer.SignedInGamers[PlayerIndex.One] = null;
 
                     player.WaitForTop<MainMenuScreen>();

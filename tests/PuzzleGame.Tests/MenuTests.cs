@@ -69,7 +69,7 @@ namespace Cubicule.Tests
         {
             Player.Play(player =>
             {
-                GameplayScreen gameplay = player.StartPuzzle(new ListePuzzle(new SaveGame()).getPuzzle(1));
+                GameplayScreen gameplay = player.StartPuzzle(PuzzleTests.NewPuzzle(1));
 
                 player.Press(Buttons.A);
                 player.WaitForTop<PauseMenuScreen>();
@@ -98,7 +98,7 @@ namespace Cubicule.Tests
         {
             Player.Play(player =>
             {
-                player.StartPuzzle(new ListePuzzle(new SaveGame()).getPuzzle(1));
+                player.StartPuzzle(PuzzleTests.NewPuzzle(1));
                 player.Unplug();
                 player.WaitForTop<PauseMenuScreen>();
                 player.Frames(10);

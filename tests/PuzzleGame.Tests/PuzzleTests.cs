@@ -16,7 +16,7 @@ namespace Cubicule.Tests
     {
         const double Quarter = Math.PI / 2;
 
-        static Puzzle NewPuzzle(int id)
+        internal static Puzzle NewPuzzle(int id)
         {
             return new ListePuzzle(new SaveGame()).getPuzzle(id);
         }
@@ -31,12 +31,12 @@ namespace Cubicule.Tests
             return puzzle.Liste.PieceList.Single(piece => piece.isSelected).PositionTableau;
         }
 
-        static string[] Codes(string solution)
+        internal static string[] Codes(string solution)
         {
             return Regex.Matches(solution, @"\d+[A-Z]+\d").Select(match => match.Value).ToArray();
         }
 
-        static bool HasColor(Color[] picture, Rectangle area, Color color)
+        internal static bool HasColor(Color[] picture, Rectangle area, Color color)
         {
             for (int y = area.Top; y < area.Bottom; y++)
                 for (int x = area.Left; x < area.Right; x++)

@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using System.Text.RegularExpressions;
 using Xunit;
 
 namespace Cubicule.Tests
@@ -51,7 +50,7 @@ namespace Cubicule.Tests
 
             foreach (Puzzle puzzle in puzzles.PuzzleList)
             {
-                string[] codes = Regex.Matches(puzzle.Solution, @"\d+[A-Z]+\d").Select(match => match.Value).ToArray();
+                string[] codes = PuzzleTests.Codes(puzzle.Solution);
                 Assert.Equal(puzzle.Solution, string.Concat(codes));
                 Assert.Equal(Enumerable.Range(1, 24), puzzle.Liste.PieceList.Select(piece => piece.PositionTableau));
                 Assert.Equal(codes.Select(code => code.Substring(0, code.Length - 1)).OrderBy(type => type),
