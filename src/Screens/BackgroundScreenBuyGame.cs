@@ -36,8 +36,7 @@ namespace Cubicule.Screens
         /// </summary>
         public BackgroundScreenBuyGame()
         {
-            // The parameterless constructor leaves backgroundPath null, so LoadContent's load
-            // fails inside the try and backgroundTexture stays null.
+            // The parameterless constructor leaves backgroundPath null, so LoadContent throws.
             TransitionOnTime = TimeSpan.FromSeconds(0.5);
             TransitionOffTime = TimeSpan.FromSeconds(0.5);
         }
@@ -59,14 +58,9 @@ namespace Cubicule.Screens
             if (content == null)
                 content = new ContentManager(ScreenManager.Game.Services, "Content");
 
-            // Load failures are swallowed here. Draw then uses backgroundTexture and font without
-            // null checks, so a missing asset only surfaces when drawing.
-            try
-            {
-                backgroundTexture = content.Load<Texture2D>(backgroundPath);
-                font = content.Load<SpriteFont>("Fonts/HUD_joystixmonospace");
-            }
-            catch { }
+            // A missing asset throws here, with its name, rather than later in Draw.
+            backgroundTexture = content.Load<Texture2D>(backgroundPath);
+            font = content.Load<SpriteFont>("Fonts/HUD_joystixmonospace");
         }
 
 

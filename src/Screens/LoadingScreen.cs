@@ -68,6 +68,15 @@ namespace Cubicule.Screens
             screenManager.AddScreen(loadingScreen, controllingPlayer);
         }
 
+
+        /// <summary>
+        /// Frees the black texture when the screen is removed.
+        /// </summary>
+        public override void UnloadContent()
+        {
+            textureNoir.Dispose();
+        }
+
         #endregion
 
         #region Update and Draw
