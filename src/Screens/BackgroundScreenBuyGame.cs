@@ -7,6 +7,7 @@ using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework.Media;
+using Cubicule.Managers;
 #endregion
 
 namespace Cubicule.Screens
@@ -18,7 +19,7 @@ namespace Cubicule.Screens
     /// In trial mode, the puzzle selection background also shows a notice
     /// that more puzzles are available in the full version.
     /// </summary>
-    class BackgroundScreenBuyGame : Cubicule.Managers.GameScreen
+    class BackgroundScreenBuyGame : GameScreen
     {
         #region Fields
 

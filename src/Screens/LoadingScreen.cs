@@ -1,6 +1,8 @@
 #region Using Statements
+using System;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
+using Cubicule.Managers;
 #endregion
 
 namespace Cubicule.Screens
@@ -19,12 +21,12 @@ namespace Cubicule.Screens
     ///   next screen, which may take a long time to load its data. The loading
     ///   screen will be the only thing displayed while this load is taking place.
     /// </summary>
-    internal class LoadingScreen : Cubicule.Managers.GameScreen
+    internal class LoadingScreen : GameScreen
     {
         bool loadingIsSlow;
         bool otherScreensAreGone;
 
-        Cubicule.Managers.GameScreen[] screensToLoad;
+        GameScreen[] screensToLoad;
         /// <summary>
         /// A 1×1 texture stretched over the whole viewport to black out what is behind the loading
         /// text.
@@ -38,12 +40,12 @@ namespace Cubicule.Screens
         /// The constructor is private: loading screens should
         /// be activated via the static Load method instead.
         /// </summary>
-        private LoadingScreen(Cubicule.Managers.ScreenManager screenManager, bool loadingIsSlow, Cubicule.Managers.GameScreen[] screensToLoad)
+        private LoadingScreen(ScreenManager screenManager, bool loadingIsSlow, GameScreen[] screensToLoad)
         {
             this.loadingIsSlow = loadingIsSlow;
             this.screensToLoad = screensToLoad;
 
-            this.TransitionOnTime = System.TimeSpan.FromSeconds(0.5);
+            this.TransitionOnTime = TimeSpan.FromSeconds(0.5);
             // The texture is created without data; Draw sets its single pixel every frame before
             // drawing it.
             textureNoir = new Texture2D(screenManager.GraphicsDevice, 1, 1);
@@ -53,11 +55,11 @@ namespace Cubicule.Screens
         /// <summary>
         /// Activates the loading screen.
         /// </summary>
-        public static void Load(Cubicule.Managers.ScreenManager screenManager, bool loadingIsSlow, PlayerIndex? controllingPlayer,
-                                params Cubicule.Managers.GameScreen[] screensToLoad)
+        public static void Load(ScreenManager screenManager, bool loadingIsSlow, PlayerIndex? controllingPlayer,
+                                params GameScreen[] screensToLoad)
         {
             // Tell all the current screens to transition off.
-            foreach (Cubicule.Managers.GameScreen screen in screenManager.GetScreens())
+            foreach (GameScreen screen in screenManager.GetScreens())
                 screen.ExitScreen();
 
             // Create and activate the loading screen.
@@ -96,7 +98,7 @@ namespace Cubicule.Screens
                 ScreenManager.RemoveScreen(this);
 
                 // Null entries are skipped, so callers may pass null in place of a screen.
-                foreach (Cubicule.Managers.GameScreen screen in screensToLoad)
+                foreach (GameScreen screen in screensToLoad)
                 {
                     if (screen != null)
                     {
@@ -121,7 +123,7 @@ namespace Cubicule.Screens
             // method, rather than in Update, because it isn't enough just for the
             // screens to be gone: in order for the transition to look good we must
             // have actually drawn a frame without them before we perform the load.
-            if ((ScreenState == Cubicule.Managers.ScreenState.Active) &&
+            if ((ScreenState == ScreenState.Active) &&
                 (ScreenManager.GetScreens().Length == 1))
             {
                 otherScreensAreGone = true;

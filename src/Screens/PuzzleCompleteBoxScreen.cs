@@ -5,6 +5,7 @@ using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.Content;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Media;
+using Cubicule.Managers;
 #endregion
 
 namespace Cubicule.Screens
@@ -13,7 +14,7 @@ namespace Cubicule.Screens
     /// A popup shown when a puzzle is solved. Confirming or cancelling both leave it and rebuild
     /// the menu stack down to difficulty selection.
     /// </summary>
-    class PuzzleCompleteBoxScreen : Cubicule.Managers.GameScreen
+    class PuzzleCompleteBoxScreen : GameScreen
     {
         #region Fields
 
@@ -27,7 +28,7 @@ namespace Cubicule.Screens
 
         #region Events
 
-        public event System.EventHandler<PlayerIndexEventArgs> Accepted;
+        public event EventHandler<PlayerIndexEventArgs> Accepted;
 
         #endregion
 
@@ -99,7 +100,7 @@ namespace Cubicule.Screens
         /// <summary>
         /// Responds to user input, accepting or cancelling the message box.
         /// </summary>
-        public override void HandleInput(Cubicule.Managers.InputState input)
+        public override void HandleInput(InputState input)
         {
             PlayerIndex playerIndex;
 

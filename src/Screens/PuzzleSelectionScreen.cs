@@ -1,5 +1,6 @@
 #region Using Statements
 using System;
+using System.IO;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.GamerServices;
 using EasyStorage;
@@ -151,7 +152,7 @@ namespace Cubicule.Screens
                 Global.SaveDevice.Load(Global.containerName, Global.fileName_options,
                     stream =>
                     {
-                        using (System.IO.StreamReader reader = new System.IO.StreamReader(stream))
+                        using (StreamReader reader = new StreamReader(stream))
                         {
                             string line = reader.ReadLine();
                             mySavedGame.setSaveGame(line);
