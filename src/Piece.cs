@@ -275,7 +275,7 @@ namespace Cubicule
             }
             // The code is the type followed by one direction digit. For example, type "3L" at 3π/6
             // gives "3L1".
-            numero_verification = this.type.ToString() + direction_string;
+            numero_verification = this.type + direction_string;
         }
 
 

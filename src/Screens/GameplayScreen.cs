@@ -112,7 +112,7 @@ namespace Cubicule.Screens
         public GameplayScreen(Puzzle puzzle)
         {
             this.puzzle = puzzle;
-            numeroVerification = puzzle.Solution.ToString();
+            numeroVerification = puzzle.Solution;
 
             TransitionOnTime = TimeSpan.FromSeconds(1.5);
             TransitionOffTime = TimeSpan.FromSeconds(0.5);
@@ -130,10 +130,10 @@ namespace Cubicule.Screens
             hudFontTitre = content.Load<SpriteFont>("Fonts/HUD");
             hudFontContenu = content.Load<SpriteFont>("Fonts/HUD_joystixmonospace");
             // Easy, Medium and any other difficulty each pick their own background.
-            if (puzzle.Difficulty.ToString().Equals("Easy")){
+            if (puzzle.Difficulty.Equals("Easy")){
                 background = content.Load<Texture2D>("Background/Background3");
             }
-            else if (puzzle.Difficulty.ToString().Equals("Medium"))
+            else if (puzzle.Difficulty.Equals("Medium"))
             {
                 background = content.Load<Texture2D>("Background/Background");
             }
@@ -228,11 +228,11 @@ namespace Cubicule.Screens
 
             // Parametres pour indiquer sur le profil sur quel puzzle le joueur joue et quelle est la difficulté de ce puzzle
             SignedInGamer currentGamer = Gamer.SignedInGamers[LogicalGamer.GetPlayerIndex(LogicalGamerIndex.One)];
-            if (puzzle.Difficulty.ToString() == "Easy")
+            if (puzzle.Difficulty == "Easy")
             {
                 currentGamer.Presence.PresenceMode = GamerPresenceMode.DifficultyEasy;
             }
-            else if (puzzle.Difficulty.ToString() == "Medium")
+            else if (puzzle.Difficulty == "Medium")
             {
                 currentGamer.Presence.PresenceMode = GamerPresenceMode.DifficultyMedium;
             }
@@ -465,7 +465,6 @@ namespace Cubicule.Screens
 
             // ControllingPlayer must be set; .Value throws when it is null.
             int playerIndex = (int)ControllingPlayer.Value;
-            KeyboardState keyboardState = input.CurrentKeyboardStates[playerIndex];
             GamePadState gamePadState = input.CurrentGamePadStates[playerIndex];
             bool gamePadDisconnected = !gamePadState.IsConnected &&
                                        input.GamePadWasConnected[playerIndex];
@@ -483,7 +482,6 @@ namespace Cubicule.Screens
                 if (!ScreenManager.GetScreens()[ScreenManager.GetScreens().Length - 1].ToString().Equals("Cubicule.Screens.PauseMenuScreen"))
                 {
                     // Query les options de la manette
-                    KeyboardState keyboardInput = Keyboard.GetState();
                     GamePadState newGamePadState = GamePad.GetState(ControllingPlayer.Value);
                     // Change la piece selectionnée vers la gauche
                     if ((oldGamePadState.IsButtonUp(Buttons.LeftShoulder) && newGamePadState.IsButtonDown(Buttons.LeftShoulder))
@@ -595,7 +593,7 @@ namespace Cubicule.Screens
                                 && (listePieceTableau.PieceList[lapieceChoisi].getTextureName(type))[1].ToString() == "_"))
                             {
                                 // Logique pour les pieces lignes
-                                if ((listePieceTableau.PieceList[lapieceChoisi].getTextureName(type))[0].ToString() == "3" && (listePieceTableau.PieceList[lapieceChoisi].getTextureName(type)).ToString().Length == 4)
+                                if ((listePieceTableau.PieceList[lapieceChoisi].getTextureName(type))[0].ToString() == "3" && listePieceTableau.PieceList[lapieceChoisi].getTextureName(type).Length == 4)
                                 {
                                     if ((listePieceTableau.PieceList[lapieceChoisi].getTextureName(type))[2].ToString() == (listePieceTableau.PieceList[lapieceChoisi].getTextureName(type))[3].ToString())
                                     {
@@ -614,7 +612,7 @@ namespace Cubicule.Screens
                                 }
                                 // Logiques pour les pieces multiples
                                 else if ((listePieceTableau.PieceList[lapieceChoisi].getTextureName(type))[0].ToString() == "4" && (listePieceTableau.PieceList[lapieceChoisi].getTextureName(type))[1].ToString() != "0"
-                                    && (listePieceTableau.PieceList[lapieceChoisi].getTextureName(type)).ToString().Length == 4)
+                                    && listePieceTableau.PieceList[lapieceChoisi].getTextureName(type).Length == 4)
                                 {
                                     if ((listePieceTableau.PieceList[lapieceChoisi].getTextureName(type))[2].ToString() == (listePieceTableau.PieceList[lapieceChoisi].getTextureName(type))[3].ToString())
                                     {
@@ -629,7 +627,7 @@ namespace Cubicule.Screens
                                     }
                                 }
                                 // Logique pour les pieces simples
-                                else if ((listePieceTableau.PieceList[lapieceChoisi].getTextureName(type))[0].ToString() == "9" && (listePieceTableau.PieceList[lapieceChoisi].getTextureName(type)).ToString().Length == 3)
+                                else if ((listePieceTableau.PieceList[lapieceChoisi].getTextureName(type))[0].ToString() == "9" && listePieceTableau.PieceList[lapieceChoisi].getTextureName(type).Length == 3)
                                 {
                                     if (direction == (3 * Math.PI) / 2)
                                     {
@@ -686,7 +684,7 @@ namespace Cubicule.Screens
                                 && (listePieceTableau.PieceList[piece_selectionne - 1].getTextureName(type))[1].ToString() == "_"))
                             {
                                 // Logique pour les pieces lignes
-                                if ((listePieceTableau.PieceList[piece_selectionne - 1].getTextureName(type))[0].ToString() == "3" && (listePieceTableau.PieceList[piece_selectionne - 1].getTextureName(type)).ToString().Length == 4)
+                                if ((listePieceTableau.PieceList[piece_selectionne - 1].getTextureName(type))[0].ToString() == "3" && listePieceTableau.PieceList[piece_selectionne - 1].getTextureName(type).Length == 4)
                                 {
                                     if ((listePieceTableau.PieceList[piece_selectionne - 1].getTextureName(type))[2].ToString() == (listePieceTableau.PieceList[piece_selectionne - 1].getTextureName(type))[3].ToString())
                                     {
@@ -702,7 +700,7 @@ namespace Cubicule.Screens
                                 }
                                 // Logiques pour les pieces multiples
                                 else if ((listePieceTableau.PieceList[piece_selectionne - 1].getTextureName(type))[0].ToString() == "4" && (listePieceTableau.PieceList[piece_selectionne - 1].getTextureName(type))[1].ToString() != "0"
-                                    && (listePieceTableau.PieceList[piece_selectionne - 1].getTextureName(type)).ToString().Length == 4)
+                                    && listePieceTableau.PieceList[piece_selectionne - 1].getTextureName(type).Length == 4)
                                 {
                                     if ((listePieceTableau.PieceList[piece_selectionne - 1].getTextureName(type))[2].ToString() == (listePieceTableau.PieceList[piece_selectionne - 1].getTextureName(type))[3].ToString())
                                     {
@@ -717,7 +715,7 @@ namespace Cubicule.Screens
                                     }
                                 }
                                 // Logique pour les pieces simples
-                                else if ((listePieceTableau.PieceList[piece_selectionne - 1].getTextureName(type))[0].ToString() == "9" && (listePieceTableau.PieceList[piece_selectionne - 1].getTextureName(type)).ToString().Length == 3)
+                                else if ((listePieceTableau.PieceList[piece_selectionne - 1].getTextureName(type))[0].ToString() == "9" && listePieceTableau.PieceList[piece_selectionne - 1].getTextureName(type).Length == 3)
                                 {
                                     if (direction == (3 * Math.PI) / 2)
                                     {
@@ -852,7 +850,7 @@ namespace Cubicule.Screens
             spriteBatch.Draw(background, new Rectangle(0, 0, ScreenManager.GraphicsDevice.Viewport.Width, ScreenManager.GraphicsDevice.Viewport.Height), Color.White);
             
             // Draw les pièces du jeu
-            object laPieceChoisiDansTableau = null;
+            bool laPieceChoisiDansTableau = false;
             for (int i = 0; i <= listePieceTableau.PieceList.Count - 1; i++)
             {
                 listePieceTableau.PieceList[i].setPositionDansTableau();
@@ -883,10 +881,10 @@ namespace Cubicule.Screens
                 // The held piece is drawn last, after every other piece, so it sits on top of the
                 // grid and is tinted with the pulsing transitionSelection color instead of yellow
                 // or white.
-                if (laPieceChoisiDansTableau != null && i == listePieceTableau.PieceList.Count - 1)
+                if (laPieceChoisiDansTableau && i == listePieceTableau.PieceList.Count - 1)
                 {
                     spriteBatch.Draw(listePieceTableau.PieceList[lapieceChoisi].Texture, new Vector2((int)listePieceTableau.PieceList[lapieceChoisi].Position.X, (int)listePieceTableau.PieceList[lapieceChoisi].Position.Y), new Rectangle(0, 0, listePieceTableau.PieceList[lapieceChoisi].Texture.Width, listePieceTableau.PieceList[lapieceChoisi].Texture.Height), transitionSelection, (float)listePieceTableau.PieceList[lapieceChoisi].Direction, new Vector2(listePieceTableau.PieceList[lapieceChoisi].Texture.Width / 2, listePieceTableau.PieceList[lapieceChoisi].Texture.Height / 2), 1.0f, SpriteEffects.None, 1);
-                    laPieceChoisiDansTableau = null;
+                    laPieceChoisiDansTableau = false;
                 }
 
             }

@@ -145,9 +145,6 @@ namespace Cubicule.Screens
             // Darken down any other screens that were drawn beneath the popup.
             ScreenManager.FadeBackBufferToBlack(TransitionAlpha * 2 / 3);
 
-            Viewport viewport = ScreenManager.GraphicsDevice.Viewport;
-            Vector2 viewportSize = new Vector2(viewport.Width, viewport.Height);
-
             // The texture is drawn at its own size at the top-left corner and is not centered in
             // the viewport.
             Rectangle centerRect = new Rectangle(0, 0, gradientTexture.Width, gradientTexture.Height);

@@ -35,10 +35,9 @@ namespace Cubicule.Screens
         {
             this.difficulty = difficulty;
             // Create our menu entries.
-            SaveGame saveGame = new SaveGame();       // Pris dans le fichier de sauvegarde
             // The save of the player mapped to logical gamer one decides the completion marks.
             // With no save file the list is built from a blank SaveGame.
-            saveGame = LoadGameX360(LogicalGamer.GetPlayerIndex(LogicalGamerIndex.One));  // Joueur 1
+            SaveGame saveGame = LoadGameX360(LogicalGamer.GetPlayerIndex(LogicalGamerIndex.One));  // Joueur 1, pris dans le fichier de sauvegarde
             listePuzzle = new ListePuzzle(saveGame);
 
             int i;
@@ -55,7 +54,7 @@ namespace Cubicule.Screens
 
                     if (listePuzzle.PuzzleList[i].Difficulty.Equals(difficulty))
                     {
-                        if (difficulty.ToString() == "Easy" && tmp <= 1)
+                        if (difficulty == "Easy" && tmp <= 1)
                         {
                             // The entry id is the list index plus one; getPuzzle is later called
                             // with this id, not with the puzzle's Id.
@@ -65,7 +64,7 @@ namespace Cubicule.Screens
                             tmp++;
                         }
 
-                        else if (difficulty.ToString() == "Medium" && tmp <= 1)
+                        else if (difficulty == "Medium" && tmp <= 1)
                         {
                             puzzleMenuEntry = new MenuEntry(listePuzzle.PuzzleList[i].Id.ToString(), listePuzzle.PuzzleList[i].IsCompleted, i + 1);
                             puzzleMenuEntry.Selected += new EventHandler<PlayerIndexEventArgs>(PuzzleSelectionMenuEntrySelected);
@@ -73,7 +72,7 @@ namespace Cubicule.Screens
                             tmp++;
                         }
 
-                        else if (difficulty.ToString() == "Hard" && tmp == 0)
+                        else if (difficulty == "Hard" && tmp == 0)
                         {
                             puzzleMenuEntry = new MenuEntry(listePuzzle.PuzzleList[i].Id.ToString(), listePuzzle.PuzzleList[i].IsCompleted, i + 1);
                             puzzleMenuEntry.Selected += new EventHandler<PlayerIndexEventArgs>(PuzzleSelectionMenuEntrySelected);
