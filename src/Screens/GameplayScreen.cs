@@ -329,7 +329,7 @@ namespace Cubicule.Screens
                 // Logiques des objets en arrière plan
                 if (xVoiture == 1200 && yBonhomme < yVoiture + 55 || xVoiture == 1200 && yBonhomme2 < yVoiture + 55 || xVoiture == 1200 && yBonhomme3 < yVoiture + 55 || xVoiture == 1200 && yBonhomme4 < yVoiture + 55 || xVoiture == 1200 && yBonhomme5 < yVoiture + 55 || xVoiture == 1200 && yBonhomme6 < yVoiture + 55 ) 
                 {
-                    xVoiture = xVoiture;
+                    // The car stays where it is while a figure is in its row.
                 }
                 else
                 {
