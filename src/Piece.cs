@@ -209,17 +209,17 @@ namespace Cubicule
             // Only uppercase ASCII letters are removed. Lowercase letters and other characters are
             // kept in the result.
             Regex regex = new Regex(@"[A-Z]+");
-            StringBuilder theLetters = new StringBuilder();
+            StringBuilder theNumbers = new StringBuilder();
             foreach (char c in input)
             {
                 if (!regex.IsMatch(c.ToString()))
                 {
-                    theLetters.Append(c);
+                    theNumbers.Append(c);
                 }
             }
 
 
-            return theLetters.ToString();
+            return theNumbers.ToString();
         }
 
         #endregion

@@ -20,7 +20,7 @@ namespace Cubicule.Screens
 
         string message;
 
-        Texture2D gradientTexture;
+        Texture2D puzzleCompletedTexture;
         ContentManager content;
 
         SoundEffect victorySoundEffect;
@@ -82,7 +82,7 @@ namespace Cubicule.Screens
 
             // These load from the shared Game content, so they stay cached and are not unloaded
             // with this screen.
-            gradientTexture = content.Load<Texture2D>("Menus/PuzzleCompleted_360");
+            puzzleCompletedTexture = content.Load<Texture2D>("Menus/PuzzleCompleted_360");
             victorySoundEffect = content.Load<SoundEffect>("SFX/Victory");
             try
             {
@@ -147,14 +147,14 @@ namespace Cubicule.Screens
 
             // The texture is drawn at its own size at the top-left corner and is not centered in
             // the viewport.
-            Rectangle centerRect = new Rectangle(0, 0, gradientTexture.Width, gradientTexture.Height);
+            Rectangle destinationRect = new Rectangle(0, 0, puzzleCompletedTexture.Width, puzzleCompletedTexture.Height);
 
             Color color = Color.White * TransitionAlpha;
 
             // Draw the background rectangle.        
             spriteBatch.Begin();
 
-            spriteBatch.Draw(gradientTexture, centerRect, color);
+            spriteBatch.Draw(puzzleCompletedTexture, destinationRect, color);
 
             spriteBatch.End();
         }

@@ -45,7 +45,7 @@ namespace Cubicule.Screens
             if (Guide.IsTrialMode)
             {
                 i = 0;
-                int tmp = 0;
+                int entriesShown = 0;
                 // In trial mode each difficulty is capped: the first two Easy, the first two
                 // Medium and the first Hard puzzles in list order. Any other difficulty string
                 // shows nothing.
@@ -54,30 +54,30 @@ namespace Cubicule.Screens
 
                     if (listePuzzle.PuzzleList[i].Difficulty.Equals(difficulty))
                     {
-                        if (difficulty == "Easy" && tmp <= 1)
+                        if (difficulty == "Easy" && entriesShown <= 1)
                         {
                             // The entry id is the list index plus one; getPuzzle is later called
                             // with this id, not with the puzzle's Id.
                             puzzleMenuEntry = new MenuEntry(listePuzzle.PuzzleList[i].Id.ToString(), listePuzzle.PuzzleList[i].IsCompleted, i + 1);
                             puzzleMenuEntry.Selected += new EventHandler<PlayerIndexEventArgs>(PuzzleSelectionMenuEntrySelected);
                             this.MenuEntries.Add(puzzleMenuEntry);
-                            tmp++;
+                            entriesShown++;
                         }
 
-                        else if (difficulty == "Medium" && tmp <= 1)
+                        else if (difficulty == "Medium" && entriesShown <= 1)
                         {
                             puzzleMenuEntry = new MenuEntry(listePuzzle.PuzzleList[i].Id.ToString(), listePuzzle.PuzzleList[i].IsCompleted, i + 1);
                             puzzleMenuEntry.Selected += new EventHandler<PlayerIndexEventArgs>(PuzzleSelectionMenuEntrySelected);
                             this.MenuEntries.Add(puzzleMenuEntry);
-                            tmp++;
+                            entriesShown++;
                         }
 
-                        else if (difficulty == "Hard" && tmp == 0)
+                        else if (difficulty == "Hard" && entriesShown == 0)
                         {
                             puzzleMenuEntry = new MenuEntry(listePuzzle.PuzzleList[i].Id.ToString(), listePuzzle.PuzzleList[i].IsCompleted, i + 1);
                             puzzleMenuEntry.Selected += new EventHandler<PlayerIndexEventArgs>(PuzzleSelectionMenuEntrySelected);
                             this.MenuEntries.Add(puzzleMenuEntry);
-                            tmp++;
+                            entriesShown++;
                         }
 
                     }
