@@ -5,7 +5,7 @@ using Xunit;
 namespace Cubicule.Tests
 {
     /// <summary>
-    /// The rules under the jobs, without the game running.
+    /// The rules that play rests on: pieces, puzzles and saves, without the game running.
     /// </summary>
     public class RuleTests
     {
